@@ -56,9 +56,9 @@ public class DragHandlerScript : MonoBehaviour, IBeginDragHandler, IDragHandler,
         
     }
     public void OnEndDrag(PointerEventData eventData) {
+        // Reset even with no attacks left: the drop that places the last attack brings the count to 0.
+        itemBeingDragged = null;
         if (handler.TentaclesLeft > 0) {
-            // Reset only while attacks remain, matching the case where OnBeginDrag set it.
-            itemBeingDragged = null;
             GetComponent<CanvasGroup>().blocksRaycasts = true;
 
             if (transform.parent != startParent) {

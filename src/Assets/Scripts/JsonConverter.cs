@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.Globby;
 using UnityEngine;
 
 namespace Assets.Scripts
 {
+    using Assets.Scripts.Globby;
     public static class JsonConverter
     {
         public static List<AttackObjectData> RevertFromJson(string json)
