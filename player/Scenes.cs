@@ -3,6 +3,7 @@ using Assets.Scripts;
 using Assets.Scripts.Globby;
 using NewtonVR;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
@@ -16,9 +17,9 @@ static class Scenes
 
     public static void Register()
     {
-        Engine.scenes["Menu"] = BuildMenu;
-        Engine.scenes["Attack"] = BuildAttack;
-        Engine.scenes["Defend"] = BuildDefend;
+        SceneManager.scenes["Menu"] = BuildMenu;
+        SceneManager.scenes["Attack"] = BuildAttack;
+        SceneManager.scenes["Defend"] = BuildDefend;
     }
 
     static void BuildMenu()

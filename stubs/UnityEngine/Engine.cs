@@ -1,4 +1,4 @@
-// Stand-in for the Unity player loop: scene loading, Awake/Start/Update, coroutines, Destroy, Instantiate, triggers, Time, Debug, Application, SceneManager.
+// Stand-in for the Unity player loop: scene loading, Awake/Start/Update, coroutines, Destroy, Instantiate, triggers; also Time, WaitForSeconds, Debug, Application, SceneManager.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,7 +13,6 @@ namespace UnityEngine
         internal const float FrameTime = 1f / 60;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Object> doomed = new List<Object>();
-        internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static string pendingScene;
         internal static bool loading, quit;
         internal static double time;
@@ -39,7 +38,7 @@ namespace UnityEngine
 
         internal static void Load(string name)
         {
-            if (!scenes.TryGetValue(name, out var build))
+            if (!SceneManagement.SceneManager.scenes.TryGetValue(name, out var build))
             {
                 Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been registered");
                 return;
@@ -216,7 +215,6 @@ namespace UnityEngine
     {
         public static float deltaTime => Engine.FrameTime;
         public static float smoothDeltaTime => Engine.FrameTime;
-        public static float time => (float)Engine.time;
     }
 
     public class WaitForSeconds
@@ -243,6 +241,9 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
+        /// <summary>The scenes the player registered, by name, each with the code that builds it.</summary>
+        internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+
         public static void LoadScene(string sceneName) => Engine.pendingScene = sceneName;
     }
 }

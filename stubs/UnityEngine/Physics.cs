@@ -1,10 +1,10 @@
 // Stand-in for Unity's physics, camera and mouse input: box colliders, Rigidbody, Physics.Raycast, Camera, Input.
 namespace UnityEngine
 {
-    public class Collider : Component
+    public abstract class Collider : Component
     {
         public bool isTrigger;
-        internal virtual (Vector3 min, Vector3 max) Box() => (transform.position, transform.position);
+        internal abstract (Vector3 min, Vector3 max) Box();
 
         internal bool Overlaps(Collider other)
         {
