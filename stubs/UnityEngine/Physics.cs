@@ -1,4 +1,6 @@
 // Stand-in for Unity's physics, camera and mouse input: box colliders, Rigidbody, Physics.Raycast, Camera, Input.
+using System.Linq;
+
 namespace UnityEngine
 {
     public abstract class Collider : Component
@@ -64,9 +66,8 @@ namespace UnityEngine
             foreach (var g in Engine.Active())
             {
                 if ((layerMask & (1 << g.layer)) == 0) continue;
-                foreach (var c in g.components.ToArray())
+                foreach (var collider in g.components.OfType<Collider>())
                 {
-                    if (!(c is Collider collider)) continue;
                     var (min, max) = collider.Box();
                     float near = 0, far = hit.collider == null ? maxDistance : hit.distance;
                     for (int i = 0; i < 3 && near <= far; i++)
