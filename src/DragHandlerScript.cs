@@ -41,6 +41,7 @@ public class DragHandlerScript : MonoBehaviour, IBeginDragHandler, IDragHandler,
             transform.SetAsLastSibling();
             itemBeingDragged = gameObject;
             startPosition = transform.position;
+            startParent = transform.parent;
             // Stops the icon from blocking raycasts so the drop reaches the slot underneath.
             GetComponent<CanvasGroup>().blocksRaycasts = false;
             
@@ -61,9 +62,11 @@ public class DragHandlerScript : MonoBehaviour, IBeginDragHandler, IDragHandler,
         if (handler.TentaclesLeft > 0) {
             GetComponent<CanvasGroup>().blocksRaycasts = true;
 
-            if (transform.parent != startParent) {
+            // An icon that no slot took back goes back to where the drag began.
+            if (transform.parent == startParent) {
                 transform.position = startPosition;
             }
+            startParent = null;
         }
         
     }

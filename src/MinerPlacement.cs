@@ -50,7 +50,7 @@ public class MinerPlacement : MonoBehaviour
     public void OnButtonRelease()
     {
         print("release");
-        if (currentCollider != null && !Assets.Scripts.Globby.GlobbyController.isAttacking)
+        if (currentCollider != null && !currentCollider.GetComponent<MinerPlacementCollider>().hasMiner && !Assets.Scripts.Globby.GlobbyController.isAttacking)
         {
             var placementCollider = currentCollider.GetComponent<MinerPlacementCollider>();
             // Placing the miner destroys this piece; the cost was paid when it spawned in

@@ -110,7 +110,7 @@ public class TowerPlacement : MonoBehaviour
             Debug.Break();
         }
         print("release");
-        if (currentCollider != null && !Assets.Scripts.Globby.GlobbyController.isAttacking)
+        if (currentCollider != null && !currentCollider.GetComponent<TowerPlacementCollider>().hasTower && !Assets.Scripts.Globby.GlobbyController.isAttacking)
         {
             var towerPlacementCol = currentCollider.GetComponent<TowerPlacementCollider>();
             if (towerPlacementCol.isLeft)

@@ -18,7 +18,7 @@ public class TurtleGridHandler : MonoBehaviour {
         set
         {
             tentaclesLeft = value;
-            StartCoroutine(SetCounter(tentaclesLeft, 0));
+            StartCoroutine(SetCounter(0));
             // For example, TotalAttacks 5 with 4 left enables the button.
             if (tentaclesLeft <= TotalAttacks - 1)
             {
@@ -51,12 +51,13 @@ public class TurtleGridHandler : MonoBehaviour {
         }
     }
 
-    IEnumerator SetCounter(int amount, int delay)
+    IEnumerator SetCounter(int delay)
     {
-        // Even a zero delay waits at least one frame.
+        // Even a zero delay waits at least one frame. The count is read when the text is set, so a
+        // warning's delayed reset shows the current count.
         yield return new WaitForSeconds(delay);
         counter.color = new Color32(98, 37, 25, 255);
-        counter.text = string.Format("Tentacles Left: {0}", amount);
+        counter.text = string.Format("Tentacles Left: {0}", tentaclesLeft);
     }
 
     internal void ShowWarning(string v)
@@ -64,6 +65,6 @@ public class TurtleGridHandler : MonoBehaviour {
         counter.text = v;
         counter.color = Color.red;
         // Shows the normal counter again after 3 seconds.
-        StartCoroutine(SetCounter(tentaclesLeft, 3));
+        StartCoroutine(SetCounter(3));
     }
 }

@@ -20,6 +20,7 @@ public class AttackTests : Play
         Assert.Equal(new[] { (2f, 3f, AttackType.Fire), (0f, 1f, AttackType.Water), (4f, 4f, AttackType.Nature) },
             Scene.attacks.Select(a => (a.TargetPosition.x, a.TargetPosition.y, a.AttackType)));
         Assert.Equal("FireAttack", GameObject.Find("Slot2_3").transform.GetChild(0).name);
+        Assert.Equal(new Vector3(2, 3, 0), GameObject.Find("Slot2_3").transform.GetChild(0).position);
         var palette = GameObject.Find("FirePalette").transform;
         Assert.Equal(1, palette.childCount);
         Assert.Equal("FireAttack", palette.GetChild(0).name);
@@ -38,8 +39,9 @@ public class AttackTests : Play
         Run("drag FireAttack Slot0_0", "drag WaterAttack Slot0_0");
         Assert.Single(Scene.attacks);
         Assert.Equal("Tentacles Left: 3", Shown("Counter"));
+        Assert.Equal(new Vector3(-2, 1, 0), GameObject.Find("WaterAttack").transform.position);
 
-        Run("drag FireAttack Slot1_0", "drag FireAttack Slot2_0", "drag FireAttack Slot3_0", "drag NatureAttack Slot4_0");
+        Run("drag WaterAttack Slot1_0", "drag FireAttack Slot2_0", "drag FireAttack Slot3_0", "drag NatureAttack Slot4_0");
         Assert.Equal(4, Scene.attacks.Count);
         Assert.Equal(0, GameObject.Find("Slot4_0").transform.childCount);
         Assert.Equal("No attacks left!", Shown("Counter"));
@@ -48,6 +50,9 @@ public class AttackTests : Play
         Assert.Equal("No attacks left!", Shown("Counter"));
         Run("wait 0.1");
         Assert.Equal("Tentacles Left: 0", Shown("Counter"));
+
+        Run("drag FireAttack Slot4_0", "click Send", "wait 3");
+        Assert.Equal("Tentacles Left: 4", Shown("Counter"));
     }
 
     [Fact]

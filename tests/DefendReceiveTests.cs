@@ -55,6 +55,20 @@ public class DefendReceiveTests : Play
         Assert.Equal(AttackType.Water, All<Attack>().Single().type);
     }
 
+    [Fact]
+    public void AnEmptyStickLaunchesNothingAndTheNextStickIsStillRead()
+    {
+        File.WriteAllText(Stick, "");
+        Run("click Defend", "wait 1");
+        Assert.Equal(1, Reads());
+        File.Delete(Stick);
+        Run("wait 1");
+        File.WriteAllText(Stick, Plan((1, 1, AttackType.Water)));
+        Run("wait 1");
+        Assert.Equal(2, Reads());
+        Assert.Single(All<Attack>());
+    }
+
     [Theory]
     [InlineData(AttackType.Fire, "FireHitParticles(Clone)", "TileFire")]
     [InlineData(AttackType.Water, "WaterHitParticles(Clone)", "TileWater")]

@@ -16,7 +16,7 @@ namespace Assets.Scripts.Globby
 
         /// <summary>
         /// The lists are cleared only when the wave ends, so a second Execute before then appends
-        /// to the running wave.
+        /// to the running wave, which launches the new attacks too.
         /// </summary>
         public void Execute(List<AttackObjectData> attackObjectDataList)
         {
@@ -26,7 +26,10 @@ namespace Assets.Scripts.Globby
                 targetPositions2DList.Add(attackObjectData.TargetPosition);
             }
 
-            StartCoroutine(Attack(attackObjectsList, targetPositions2DList));
+            if (!isAttacking)
+            {
+                StartCoroutine(Attack(attackObjectsList, targetPositions2DList));
+            }
         }
 
         private IEnumerator Attack(List<GameObject> attackObjects, List<Vector2> targetPositions2D)

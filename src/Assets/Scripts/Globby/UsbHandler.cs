@@ -13,7 +13,7 @@ namespace Assets.Scripts.Globby
         public void Execute(string path)
         {
             var fileContents = string.Empty;
-            // With no path or no contents, the previous list is reused, or null on the first call.
+            // With no path or no contents, the previous list is reused; before any list nothing launches.
             if (path != null)
             {
                 fileContents = USBReader.Read(path);
@@ -22,6 +22,10 @@ namespace Assets.Scripts.Globby
             if (!string.IsNullOrEmpty(fileContents))
             {
                 attackObjectDataList = JsonConverter.RevertFromJson(fileContents);
+            }
+            if (attackObjectDataList == null)
+            {
+                return;
             }
 
             globbyController.Execute(attackObjectDataList);
