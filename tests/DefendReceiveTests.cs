@@ -22,6 +22,17 @@ public class DefendReceiveTests : Play
 
     int Reads() => Regex.Matches(log.ToString(), "The file exists").Count;
 
+    /// <summary>Removes the stick, puts it back with one water attack, and checks that the second read launches it.</summary>
+    void ReplugWithOneWaterAttack()
+    {
+        File.Delete(Stick);
+        Run("wait 1");
+        File.WriteAllText(Stick, Plan((1, 1, AttackType.Water)));
+        Run("wait 1");
+        Assert.Equal(2, Reads());
+        Assert.Equal(AttackType.Water, All<Attack>().Single().type);
+    }
+
     [Fact]
     public void TheStickThatSendWroteLaunchesItsShellsOnceWhileItStays()
     {
@@ -47,12 +58,7 @@ public class DefendReceiveTests : Play
 
         Run("wait 3");
         Assert.Equal(1, Reads());
-        File.Delete(Stick);
-        Run("wait 1");
-        File.WriteAllText(Stick, Plan((1, 1, AttackType.Water)));
-        Run("wait 1");
-        Assert.Equal(2, Reads());
-        Assert.Equal(AttackType.Water, All<Attack>().Single().type);
+        ReplugWithOneWaterAttack();
     }
 
     [Fact]
@@ -61,12 +67,7 @@ public class DefendReceiveTests : Play
         File.WriteAllText(Stick, "");
         Run("click Defend", "wait 1");
         Assert.Equal(1, Reads());
-        File.Delete(Stick);
-        Run("wait 1");
-        File.WriteAllText(Stick, Plan((1, 1, AttackType.Water)));
-        Run("wait 1");
-        Assert.Equal(2, Reads());
-        Assert.Single(All<Attack>());
+        ReplugWithOneWaterAttack();
     }
 
     [Theory]
