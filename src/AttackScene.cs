@@ -75,8 +75,8 @@ public class AttackScene : MonoBehaviour
             usbm.removeMessageActivated = true;
 
             ClearList();
-            GameObject goResetButton = GameObject.FindGameObjectWithTag("ResetGridTag");
-            goResetButton.GetComponent<TurtleGridHandler>().ResetGrid();
+            GameObject grid = GameObject.FindGameObjectWithTag("ResetGridTag");
+            grid.GetComponent<TurtleGridHandler>().ResetGrid();
             // This is static, so the count carries across scene loads. Nothing here stops it going
             // below zero.
             roundsLeftCounter--;

@@ -12,20 +12,20 @@ public class CameraController : MonoBehaviour
         // placed.
         if (MapGrid.Instance.placingTower)
         {
-            RaycastHit ray;
-            if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out ray, Mathf.Infinity, towerColliderLayer)
-                && ray.collider != null)
+            RaycastHit hit;
+            if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, Mathf.Infinity, towerColliderLayer)
+                && hit.collider != null)
             {
-                var trigger = ray.collider.GetComponent<TowerPlacementCollider>();
+                var trigger = hit.collider.GetComponent<TowerPlacementCollider>();
                 cursor.transform.position = trigger.transform.position;
             }
 
             // The click reuses this frame's raycast; on a miss the hit stays default with a null
             // collider, so nothing is placed.
             if (Input.GetMouseButtonDown(0)
-                && ray.collider != null)
+                && hit.collider != null)
             {
-                var trigger = ray.collider.GetComponent<TowerPlacementCollider>();
+                var trigger = hit.collider.GetComponent<TowerPlacementCollider>();
                 // isLeft picks which of the tile's two tower slots, left or bottom, receives the
                 // tower.
                 if(trigger.isLeft)
@@ -47,16 +47,16 @@ public class CameraController : MonoBehaviour
         }
         else if (MapGrid.Instance.placingMiner)
         {
-            RaycastHit ray;
-            if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out ray, Mathf.Infinity, tileColliderLayer)
-                && ray.collider != null)
+            RaycastHit hit;
+            if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, Mathf.Infinity, tileColliderLayer)
+                && hit.collider != null)
             {
                 // The half-tile offset centres the cursor, matching the +0.5 used for attack
                 // targets.
-                cursor.transform.position = ray.collider.transform.position + new Vector3(0.5f, 0, 0.5f);
+                cursor.transform.position = hit.collider.transform.position + new Vector3(0.5f, 0, 0.5f);
                 if (Input.GetMouseButtonDown(0))
                 {
-                    MapGrid.Instance.PlaceMiner(ray.collider.GetComponent<TileBehaviour>().tile);
+                    MapGrid.Instance.PlaceMiner(hit.collider.GetComponent<TileBehaviour>().tile);
                 }
             }
         }

@@ -6,9 +6,9 @@ public static class JsonConverter
     /// <summary>
     /// Serializes only the public Json mirror fields and logs each result.
     /// </summary>
-    public static string ConvertToJson(AttackObjectData gameObject)
+    public static string ConvertToJson(AttackObjectData attackObjectData)
     {
-        string json = JsonUtility.ToJson(gameObject);
+        string json = JsonUtility.ToJson(attackObjectData);
         Debug.Log(json);
         return json;
     }

@@ -14,10 +14,10 @@ public class RespawnMiner : MonoBehaviour
 
     public void OnButtonPress()
     {
-        StartCoroutine(SpawnTowers());
+        StartCoroutine(SpawnMiners());
     }
 
-    private IEnumerator SpawnTowers()
+    private IEnumerator SpawnMiners()
     {
         // Each spawn checks affordability again and pays straight away; when funds run out, later
         // iterations spawn nothing.

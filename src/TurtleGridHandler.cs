@@ -40,11 +40,11 @@ public class TurtleGridHandler : MonoBehaviour {
     public void ResetGrid()
     {
         // Each child is a slot, and destroying the icons inside them empties the grid.
-        foreach (Transform children in GetComponent<Transform>())
+        foreach (Transform slot in GetComponent<Transform>())
         {
-            foreach (Transform child in children)
+            foreach (Transform icon in slot)
             {
-                Destroy(child.gameObject);
+                Destroy(icon.gameObject);
                 // The reset happens per icon, so with no placed icons the count stays unchanged.
                 TentaclesLeft = TotalAttacks;
             }
@@ -60,9 +60,9 @@ public class TurtleGridHandler : MonoBehaviour {
         counter.text = string.Format("Tentacles Left: {0}", tentaclesLeft);
     }
 
-    internal void ShowWarning(string v)
+    internal void ShowWarning(string message)
     {
-        counter.text = v;
+        counter.text = message;
         counter.color = Color.red;
         // Shows the normal counter again after 3 seconds.
         StartCoroutine(SetCounter(3));

@@ -34,8 +34,8 @@ public class USBMessageHandler : MonoBehaviour {
 
         foreach (string d in driveLetters)
         {
-            string pathTEMP = d + "_ggj2018data.txt";
-            if (File.Exists(pathTEMP))
+            string filePath = d + "_ggj2018data.txt";
+            if (File.Exists(filePath))
             {
                 // When the drive is present, the insert prompt is hidden, but a removal prompt
                 // stays up until the drive goes.

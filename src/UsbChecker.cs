@@ -34,11 +34,11 @@ public class UsbChecker : MonoBehaviour {
         {
             Debug.Log(d);
             // On Windows a drive name ends in a separator, so C:\ gives C:\_ggj2018data.txt.
-            string pathTEMP = d + "_ggj2018data.txt";
-            if (File.Exists(pathTEMP))
+            string filePath = d + "_ggj2018data.txt";
+            if (File.Exists(filePath))
             {
                 // path keeps this value even after a later check finds nothing.
-                path = pathTEMP;
+                path = filePath;
                 print("The file exists and the game must do something now.");
                 return true;
             }
