@@ -15,7 +15,6 @@ public static class JsonConverter
 
     public static AttackObjectData RevertFromJson(string json)
     {
-        AttackObjectData result = JsonUtility.FromJson<AttackObjectData>(json);
-        return result;
+        return JsonUtility.FromJson<AttackObjectData>(json);
     }
 }

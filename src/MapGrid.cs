@@ -227,8 +227,7 @@ public class MapGrid : MonoBehaviour {
                 minerResources += minerResourcePerTick;
             }
             // The display truncates, so 4.9 shows as 4; the float keeps the fraction.
-            int minerResourcesInt = (int)minerResources;
-            resourcesText.text = minerResourcesInt.ToString();
+            resourcesText.text = ((int)minerResources).ToString();
             yield return null;
         }
 

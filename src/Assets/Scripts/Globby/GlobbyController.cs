@@ -62,9 +62,7 @@ namespace Assets.Scripts.Globby
             // The maximum is exclusive: picks 0 to 7, so tentacles needs at least eight entries.
             int rand = Random.Range(0, 8);
 
-            Vector3 startPosition = tentacles[rand].position;
-
-            return startPosition;
+            return tentacles[rand].position;
         }
     }
 }
